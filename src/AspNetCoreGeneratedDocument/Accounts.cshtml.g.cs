@@ -33,7 +33,6 @@ using TightWiki.Plugin.Library;
 #nullable disable
 #nullable restore
     #line (4,8)-(4,28) 4 "/Views/AdminSecurity/Accounts.cshtml"
-using TightWiki.Plugin.Managers;
 
     #line default
     #line hidden

@@ -30,7 +30,6 @@ using TightWiki.Plugin;
 #line default
 #line hidden
 #line 3 "D:\Code\tightwiki-2025c\TightWiki\Views\_ViewImports.cshtml"
-using TightWiki.ViewModels.Shared;
 
 #line default
 #line hidden
@@ -50,7 +49,6 @@ using TightWiki.ViewModels.Admin;
 #line default
 #line hidden
 #line 4 "D:\Code\tightwiki-2025c\TightWiki\Views\_ViewImports.cshtml"
-using TightWiki.ViewModels.Account;
 
 #line default
 #line hidden
@@ -75,7 +73,6 @@ using TightWiki.Repository.Models;
 #line default
 #line hidden
 #line 6 "D:\Code\tightwiki-2025c\TightWiki\Views\_ViewImports.cshtml"
-using TightWiki.Repository.Shared;
 
 #line default
 #line hidden

@@ -12,7 +12,6 @@ namespace AspNetCoreGeneratedDocument
     using global::TightWiki.Plugin.Interfaces;
     using global::TightWiki.Plugin.Library;
     using global::TightWiki.Plugin.Models;
-    using global::TightWiki.Models;
     using global::TightWiki.ViewModels.Page;
     
     #line default

@@ -34,7 +34,6 @@ namespace AspNetCoreGeneratedDocument
 
     using TightWiki.Plugin.Library;
 
-    using TightWiki.Plugin.Repository.CachedEntities;
 
 
 

@@ -87,7 +87,7 @@ namespace AspNetCoreGeneratedDocument
                 ");
                 // Each table pages with its own query key, "Page_Permissions" or "Page_Members",
                 // so both page numbers can sit in one query string without overwriting each other.
-                Write(TightWiki.Plugin.Library.TwPageSelectorGenerator.Generate(Context.Request.QueryString, Model.PaginationPageCount_Permissions, "Page_Permissions", Localizer));
+                Write(TightWiki.Plugin.Library.TwPageSelectorGenerator.Generate(Context.Request.QueryString, Model.PaginationPageCount_Permissions, "Page_Permissions", null, Localizer));
                 WriteLiteral(@"
             </div>
         </div>

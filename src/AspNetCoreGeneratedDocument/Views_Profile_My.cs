@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+using Microsoft.AspNetCore.Mvc.Rendering;
+
 namespace AspNetCoreGeneratedDocument
 {
     /// <summary>

@@ -78,7 +78,7 @@ namespace TightWiki
             [Description("The new description of the page, kept when omitted.")] string? description = null)
         {
             // The revision is the one the edit is based on. If the page has moved on, the save
-            // comes back as PageChanged instead of overwriting.
+            // comes back as ConcurrentModification instead of overwriting.
             return await Save(service => service.UpdatePage(navigation, revision, body, description, changeSummary));
         }
 
@@ -138,25 +138,25 @@ namespace TightWiki
         {
             switch (result.Error)
             {
-                case PageSaveError.SummaryRequired:
+                case PageSaveError.NoChangeSummary:
                     return StaticLocalizer.Localize("A change summary is required for page edits.");
-                case PageSaveError.InvalidPageName:
+                case PageSaveError.ReservedName:
                     // The disallowed characters are listed separated by spaces.
                     return StaticLocalizer.Localize("The page name contains characters which are disallowed: {0}.", string.Join(' ', Utility.UnsafePageNameCharacters));
-                case PageSaveError.InvalidNamespaceName:
+                case PageSaveError.NameHasTooManyDouble:
                     return StaticLocalizer.Localize("The characters '::' are used to denote a namespace name. A page name cannot contain more than one set of these characters.");
-                case PageSaveError.CreateDenied:
+                case PageSaveError.CreatePagePermissionRequired:
                     // The permission name is localized on its own and then placed into the
                     // message.
-                    return StaticLocalizer.Localize("You do not have permission to perform the action: {0}", StaticLocalizer.Localize(TwPermission.ROLE_PAGE_CREATE.ToString()));
-                case PageSaveError.EditDenied:
-                    return StaticLocalizer.Localize("You do not have permission to perform the action: {0}", StaticLocalizer.Localize(TwPermission.ROLE_PAGE_EDIT.ToString()));
-                case PageSaveError.Locked:
+                    return StaticLocalizer.Localize("You do not have permission to perform the action: {0}", StaticLocalizer.Localize(TwPermission.CreatePage.ToString()));
+                case PageSaveError.EditPagePermissionRequired:
+                    return StaticLocalizer.Localize("You do not have permission to perform the action: {0}", StaticLocalizer.Localize(TwPermission.EditPage.ToString()));
+                case PageSaveError.PageIsLocked:
                     return StaticLocalizer.Localize("The page is protected and cannot be modified except by a moderator or an administrator unless the protection is removed.");
-                case PageSaveError.NameTaken:
+                case PageSaveError.PageAlreadyExists:
                     return StaticLocalizer.Localize("The page name you entered already exists.");
-                case PageSaveError.PageChanged:
-                    // PageChanged requires the result to carry the page, so the revision it holds
+                case PageSaveError.ConcurrentModification:
+                    // ConcurrentModification requires the result to carry the page, so the revision it holds
                     // can be reported for the client to reread.
                     return StaticLocalizer.Localize("The page was changed since the revision you based the edit on. The current revision is {0}.", result.Page.EnsureNotNull().Revision);
                 default:

@@ -1,0 +1,9 @@
+namespace TightWiki.Library.Api
+{
+    public enum ApiPageFormat
+    {
+        Rendered,
+        WikiMarkup,
+        PlainText
+    }
+}

@@ -1,0 +1,9 @@
+using System.Globalization;
+
+namespace TightWiki.ViewModels.Page
+{
+    public class PageLocalizationViewModel : TwViewModel
+    {
+        public List<CultureInfo> Languages { get; set; } = new();
+    }
+}

@@ -1,0 +1,9 @@
+namespace TightWiki.ViewModels
+{
+    /// <summary>
+    /// The base of the wiki's view models.
+    /// </summary>
+    public class TwViewModel
+    {
+    }
+}

@@ -132,5 +132,27 @@ namespace TightWiki.Repository
             var diff = Differ.Instance.CreateLineDiffs(previousBody, body, false);
             return $"+{diff.DiffBlocks.Sum(block => block.InsertCountB)} -{diff.DiffBlocks.Sum(block => block.DeleteCountA)} lines";
         }
+
+        /// <summary>
+        /// The first pages, by name, whose name holds the text, for the lookups.
+        /// </summary>
+        public async Task<List<TwPage>> GetPagesByName(string? search, int count)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            return (await connection.QueryAsync<TwPage>(
+                "SELECT Id, Name, Navigation, Namespace FROM Page WHERE Name LIKE '%' || @search || '%' ORDER BY Name LIMIT @count",
+                new { search = search ?? string.Empty, count })).ToList();
+        }
+
+        /// <summary>
+        /// The first namespaces of pages that hold the text, for the lookups.
+        /// </summary>
+        public async Task<List<string>> GetNamespacesByName(string? search, int count)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            return (await connection.QueryAsync<string>(
+                "SELECT DISTINCT Namespace FROM Page WHERE Namespace LIKE '%' || @search || '%' ORDER BY Namespace LIMIT @count",
+                new { search = search ?? string.Empty, count })).ToList();
+        }
     }
 }

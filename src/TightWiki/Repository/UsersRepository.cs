@@ -55,5 +55,30 @@ namespace TightWiki.Repository
 
             return (await GetBasicProfileByUserId(userId))!;
         }
+
+        /// <summary>
+        /// One page of the accounts whose names or e-mail hold the text (all when null), in the
+        /// given order, with the number of pages.
+        /// </summary>
+        public async Task<(List<TwAccountProfile> Accounts, int PageCount)> GetAccounts(string? search, string orderBy, int pageNumber, int pageSize)
+        {
+            const string from = @"FROM Profile P LEFT JOIN AspNetUsers U ON U.Id = P.UserId
+                WHERE @search IS NULL OR P.AccountName LIKE '%' || @search || '%' OR P.FirstName LIKE '%' || @search || '%'
+                OR P.LastName LIKE '%' || @search || '%' OR U.Email LIKE '%' || @search || '%'";
+            using var connection = _databaseManager.CreateConnection();
+            var accounts = await connection.QueryAsync<TwAccountProfile>(
+                $"SELECT {ProfileColumns} {from} ORDER BY {orderBy} LIMIT @pageSize OFFSET @offset",
+                new { search, pageSize, offset = (pageNumber - 1) * pageSize });
+            var count = await connection.ExecuteScalarAsync<int>($"SELECT COUNT(*) {from}", new { search });
+            return (accounts.ToList(), (count + pageSize - 1) / pageSize);
+        }
+
+        public async Task<TwAccountProfile?> GetAccountByNavigation(string navigation)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            return await connection.QuerySingleOrDefaultAsync<TwAccountProfile>(
+                $"SELECT {ProfileColumns} FROM Profile P LEFT JOIN AspNetUsers U ON U.Id = P.UserId WHERE P.Navigation = @navigation",
+                new { navigation });
+        }
     }
 }

@@ -55,5 +55,72 @@ namespace TightWiki.Repository
 
             return (await GetBasicProfileByUserId(userId))!;
         }
+    
+
+        /// <summary>
+        /// The account that the pages, revisions and comments of deleted accounts are attributed to.
+        /// </summary>
+        public static readonly Guid DeletedUserId = new("00000000-0000-0000-0000-000000000001");
+
+        /// <summary>
+        /// Saves the editable fields of a profile; the navigation follows the account name and is
+        /// made unique by a number when another profile has it.
+        /// </summary>
+        public async Task UpdateProfile(TwAccountProfile profile)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            var navigation = Utility.CleanNavigation(profile.AccountName);
+            for (int suffix = 2; await connection.ExecuteScalarAsync<long>(
+                "SELECT COUNT(*) FROM Profile WHERE Navigation = @navigation AND UserId <> @UserId", new { navigation, profile.UserId }) > 0; suffix++)
+            {
+                navigation = Utility.CleanNavigation($"{profile.AccountName}_{suffix}");
+            }
+
+            await connection.ExecuteAsync(@"UPDATE Profile SET AccountName = @AccountName, Navigation = @navigation, FirstName = @FirstName,
+                LastName = @LastName, Country = @Country, Language = @Language, TimeZone = @TimeZone, Biography = @Biography,
+                ModifiedDate = @now WHERE UserId = @UserId",
+                new { profile.AccountName, navigation, profile.FirstName, profile.LastName, profile.Country, profile.Language,
+                    profile.TimeZone, profile.Biography, now = DateTime.UtcNow, profile.UserId });
+        }
+
+        public async Task UpdateProfileAvatar(Guid userId, byte[] avatar, string contentType)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            await connection.ExecuteAsync("UPDATE Profile SET Avatar = @avatar, AvatarContentType = @contentType WHERE UserId = @userId",
+                new { avatar, contentType, userId });
+        }
+
+        /// <summary>
+        /// The avatar image of a profile and its content type, or nulls when there is none.
+        /// </summary>
+        public async Task<(byte[]? Avatar, string? ContentType)> GetProfileAvatarByNavigation(string navigation)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            return await connection.QuerySingleOrDefaultAsync<(byte[]?, string?)>(
+                "SELECT Avatar, AvatarContentType FROM Profile WHERE Navigation = @navigation AND Avatar IS NOT NULL", new { navigation });
+        }
+
+        /// <summary>
+        /// Deletes a profile with its tokens, memberships and rules, and gives its pages, revisions
+        /// and comments to the deleted-user account, which is made when first needed.
+        /// </summary>
+        public async Task DeleteProfile(Guid userId)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            using var transaction = connection.BeginTransaction();
+            var now = DateTime.UtcNow;
+            await connection.ExecuteAsync(@"INSERT OR IGNORE INTO Profile (UserId, AccountName, Navigation, CreatedDate, ModifiedDate)
+                VALUES (@standIn, 'Deleted User', 'deleted_user', @now, @now);
+                UPDATE Page SET CreatedByUserId = @standIn WHERE CreatedByUserId = @userId;
+                UPDATE Page SET ModifiedByUserId = @standIn WHERE ModifiedByUserId = @userId;
+                UPDATE PageRevision SET ModifiedByUserId = @standIn WHERE ModifiedByUserId = @userId;
+                UPDATE PageComment SET UserId = @standIn WHERE UserId = @userId;
+                DELETE FROM ApiToken WHERE UserId = @userId;
+                DELETE FROM AccountRole WHERE UserId = @userId;
+                DELETE FROM AccountPermission WHERE UserId = @userId;
+                DELETE FROM Profile WHERE UserId = @userId;",
+                new { standIn = DeletedUserId, userId, now }, transaction);
+            transaction.Commit();
+        }
     }
 }

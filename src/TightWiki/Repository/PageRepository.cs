@@ -132,5 +132,39 @@ namespace TightWiki.Repository
             var diff = Differ.Instance.CreateLineDiffs(previousBody, body, false);
             return $"+{diff.DiffBlocks.Sum(block => block.InsertCountB)} -{diff.DiffBlocks.Sum(block => block.DeleteCountA)} lines";
         }
+
+        /// <summary>
+        /// The comments of a page with their authors' names, newest first.
+        /// </summary>
+        public async Task<List<TwPageComment>> GetPageComments(int pageId)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            return (await connection.QueryAsync<TwPageComment>(
+                @"SELECT C.Id, C.PageId, C.UserId, C.Body, C.CreatedDate, U.AccountName AS UserName, U.Navigation AS UserNavigation
+                FROM PageComment C LEFT JOIN Profile U ON U.UserId = C.UserId
+                WHERE C.PageId = @pageId ORDER BY C.CreatedDate DESC, C.Id DESC",
+                new { pageId })).ToList();
+        }
+
+        public async Task<TwPageComment?> GetPageCommentById(int pageId, int id)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            return await connection.QuerySingleOrDefaultAsync<TwPageComment>(
+                "SELECT Id, PageId, UserId, Body, CreatedDate FROM PageComment WHERE PageId = @pageId AND Id = @id",
+                new { pageId, id });
+        }
+
+        public async Task InsertPageComment(int pageId, Guid userId, string body)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            await connection.ExecuteAsync("INSERT INTO PageComment (PageId, UserId, Body, CreatedDate) VALUES (@pageId, @userId, @body, @now)",
+                new { pageId, userId, body, now = DateTime.UtcNow });
+        }
+
+        public async Task DeletePageComment(int id)
+        {
+            using var connection = _databaseManager.CreateConnection();
+            await connection.ExecuteAsync("DELETE FROM PageComment WHERE Id = @id", new { id });
+        }
     }
 }

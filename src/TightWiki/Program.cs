@@ -20,6 +20,9 @@ var connectionString = builder.Configuration.GetConnectionString("Wiki")
     ?? throw new InvalidOperationException("The connection string \"Wiki\" is not set.");
 var databaseManager = new DatabaseManager(connectionString);
 
+var eventLog = new TwEventLogLoggerProvider(databaseManager);
+builder.Logging.AddProvider(eventLog);
+
 builder.Services.AddSingleton(wikiConfiguration);
 builder.Services.AddSingleton<ITwDatabaseManager>(databaseManager);
 builder.Services.AddSingleton<ITwUsersRepository, UsersRepository>();
@@ -59,6 +62,7 @@ using (var scope = app.Services.CreateScope())
     // Identity's tables first: it creates them only in a database without tables.
     scope.ServiceProvider.GetRequiredService<IdentityDbContext>().Database.EnsureCreated();
     databaseManager.Initialize();
+    eventLog.Enabled = true;
 
     var administratorEmail = app.Configuration["Administrator:Email"];
     var userManager = scope.ServiceProvider.GetRequiredService<UserManager<IdentityUser>>();

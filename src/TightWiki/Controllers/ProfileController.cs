@@ -79,8 +79,6 @@ namespace TightWiki.Controllers
         public async Task<IActionResult> Avatar(string navigation)
         {
             var (image, contentType) = await new UsersRepository(DatabaseManager).GetProfileAvatarByNavigation(navigation);
-            // An uploaded SVG may hold script; sandboxed, it cannot run in the wiki's origin.
-            Response.Headers.ContentSecurityPolicy = "sandbox";
             return image == null ? Content(PlaceholderAvatar, "image/svg+xml") : File(image, contentType ?? "application/octet-stream");
         }
 
@@ -109,13 +107,6 @@ namespace TightWiki.Controllers
 
             return Redirect(Url.IsLocalUrl(redirectUrl) ? redirectUrl : $"{WikiConfiguration.BasePath}/");
         }
-
-        /// <summary>
-        /// Where the account deletion button goes.
-        /// </summary>
-        [HttpGet("Deleted")]
-        public IActionResult Deleted()
-            => Content(Localize("The account was deleted."));
 
         [HttpGet("ApiTokens")]
         public async Task<IActionResult> ApiTokens()

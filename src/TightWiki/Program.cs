@@ -10,6 +10,7 @@ using TightWiki.Library;
 using TightWiki.Plugin;
 using TightWiki.Plugin.Interfaces;
 using TightWiki.Plugin.Interfaces.Repository;
+using TightWiki.Plugin.Models;
 using TightWiki.Repository;
 using TightWiki.Static;
 
@@ -52,6 +53,10 @@ builder.Services.AddControllersWithViews(options =>
 builder.Services.AddRazorPages();
 builder.Services.Configure<RouteOptions>(options => options.ConstraintMap.Add("lang", typeof(TwLanguageRouteConstraint)));
 
+// Stateless, so that each tool call runs in its own HTTP request, as that request's user.
+builder.Services.AddMcpServer().WithHttpTransport(options => options.Stateless = true)
+    .WithTools<TwMcpReadTools>().WithTools<TwMcpWriteTools>();
+
 var app = builder.Build();
 
 using (var scope = app.Services.CreateScope())
@@ -71,6 +76,18 @@ using (var scope = app.Services.CreateScope())
             throw new InvalidOperationException(string.Join(" ", created.Errors.Select(error => error.Description)));
         }
         await new UsersRepository(databaseManager).CreateProfile(Guid.Parse(administrator.Id), administratorEmail.Split('@')[0], "Administrator");
+    }
+
+    // The markup help page the program ships, made by the administrator when missing.
+    var pageRepository = new PageRepository(databaseManager);
+    if (await pageRepository.GetPageByNavigation("wiki_help::markup") == null
+        && !string.IsNullOrWhiteSpace(administratorEmail) && await userManager.FindByEmailAsync(administratorEmail) is { } author)
+    {
+        using var stream = typeof(Program).Assembly.GetManifestResourceStream("TightWiki.Repository.WikiHelp.md")!;
+        var body = await new StreamReader(stream).ReadToEndAsync();
+        await pageRepository.SavePage(new TwPage { Name = "Wiki Help :: Markup", Navigation = "wiki_help::markup", Namespace = "Wiki Help",
+            Description = "How to write wiki markup.", Body = body }, Guid.Parse(author.Id), "Shipped with the program.", "Start",
+            app.Services.GetRequiredService<ITwEngine>().ExtractTags(body));
     }
 }
 
@@ -102,6 +119,7 @@ app.UseAuthorization();
 
 app.MapControllers();
 app.MapRazorPages();
+app.MapMcp("/mcp");
 
 app.Run();
 

@@ -39,6 +39,8 @@ namespace TightWiki.Tests
         /// </summary>
         private Task<Guid> ReportData() => _alice ??= Task.Run(async () =>
         {
+            // The help page made at start is left out of the figures.
+            await _factory.Execute("DELETE FROM PageRevision; DELETE FROM Page");
             var alice = await _factory.CreateUser("alice@example.com");
             var bob = await _factory.CreateUser("bob@example.com");
             await _factory.Execute("INSERT INTO AccountRole (UserId, RoleId) SELECT @bob, Id FROM Role WHERE Name = 'Moderator'", new { bob = bob.ToString() });

@@ -137,6 +137,8 @@ namespace TightWiki.Tests
         {
             using var factory = new WikiFactory();
             factory.Settings["PaginationSize"] = "1";
+            // The help page made at start is left out of the figures.
+            await factory.Execute("DELETE FROM PageRevision; DELETE FROM Page");
             var many = await factory.CreateUser("many@example.com");
             var wide = await factory.CreateUser("wide@example.com");
             await MakePage(factory, many, "One", edits: 3);

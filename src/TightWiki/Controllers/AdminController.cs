@@ -30,20 +30,7 @@ namespace TightWiki.Controllers
         {
         }
 
-        /// <summary>
-        /// A visitor is sent to sign in; a signed-in user who is not an administrator is refused.
-        /// </summary>
-        [NonAction]
-        public override async Task OnActionExecutionAsync(ActionExecutingContext context, ActionExecutionDelegate next)
-        {
-            await SessionState.Hydrate(Logger, SignInManager, this, WikiConfiguration, DatabaseManager);
-            if (SessionState.Roles.Any(role => role.Name == "Administrator") == false)
-            {
-                context.Result = SessionState.IsAuthenticated ? StatusCode(StatusCodes.Status403Forbidden) : Challenge();
-                return;
-            }
-            await next();
-        }
+        protected override bool AdministratorsOnly => true;
 
         #region Event log.
 

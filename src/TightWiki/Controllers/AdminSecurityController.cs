@@ -31,21 +31,7 @@ namespace TightWiki.Controllers
 
         private SecurityRepository Security => new(DatabaseManager);
 
-        /// <summary>
-        /// Every action is refused unless the user is a member of Administrator: a visitor is sent
-        /// to sign in, anyone else gets 403.
-        /// </summary>
-        [NonAction]
-        public override async Task OnActionExecutionAsync(ActionExecutingContext context, ActionExecutionDelegate next)
-        {
-            await SessionState.Hydrate(Logger, SignInManager, this, WikiConfiguration, DatabaseManager);
-            if (SessionState.Roles.Any(role => role.Name == "Administrator") == false)
-            {
-                context.Result = SessionState.IsAuthenticated ? StatusCode(403) : Challenge();
-                return;
-            }
-            await next();
-        }
+        protected override bool AdministratorsOnly => true;
 
         [HttpGet("Accounts")]
         public async Task<IActionResult> Accounts(string? searchString)

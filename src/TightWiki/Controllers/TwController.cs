@@ -33,10 +33,24 @@ namespace TightWiki.Controllers
             DatabaseManager = databaseManager;
         }
 
+        /// <summary>
+        /// Whether only members of Administrator may run the controller's actions.
+        /// </summary>
+        protected virtual bool AdministratorsOnly => false;
+
+        /// <summary>
+        /// Builds the session; where only administrators are let in, a visitor is sent to sign in
+        /// and anyone else gets 403.
+        /// </summary>
         [NonAction]
         public override async Task OnActionExecutionAsync(ActionExecutingContext context, ActionExecutionDelegate next)
         {
             await SessionState.Hydrate(Logger, SignInManager, this, WikiConfiguration, DatabaseManager);
+            if (AdministratorsOnly && SessionState.Roles.Any(role => role.Name == "Administrator") == false)
+            {
+                context.Result = SessionState.IsAuthenticated ? StatusCode(403) : Challenge();
+                return;
+            }
             await next();
         }
 

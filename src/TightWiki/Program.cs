@@ -45,7 +45,7 @@ builder.Services.AddAuthentication(options =>
         options.DefaultScheme = "TokenOrCookie";
         options.DefaultChallengeScheme = "TokenOrCookie";
     })
-    .AddPolicyScheme("TokenOrCookie", "API token or sign-in cookie", options =>
+    .AddPolicyScheme("TokenOrCookie", null, options =>
         options.ForwardDefaultSelector = context =>
             context.Request.Headers.Authorization.ToString().StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase)
                 ? TwApiTokenAuthenticationHandler.SchemeName : IdentityConstants.ApplicationScheme)

@@ -1,8 +1,12 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Routing;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
 using System.Security.Claims;
+using TightWiki.Library;
 using TightWiki.Plugin;
 using TightWiki.Plugin.Interfaces;
 
@@ -31,6 +35,20 @@ namespace TightWiki.Tests
             });
             Assert.Equal(System.Net.HttpStatusCode.Redirect, response.StatusCode);
             Assert.Contains(response.Headers.GetValues("Set-Cookie"), cookie => cookie.StartsWith(".AspNetCore.Identity.Application="));
+        }
+
+        [Fact]
+        public void The_decimal_binder_comes_first_the_lang_constraint_takes_supported_cultures_and_the_static_localizer_is_set()
+        {
+            _factory.CreateClient();
+            var mvc = _factory.Services.GetRequiredService<IOptions<MvcOptions>>().Value;
+            Assert.IsType<TwInvariantDecimalModelBinderProvider>(mvc.ModelBinderProviders[0]);
+
+            var lang = _factory.Services.GetRequiredService<IInlineConstraintResolver>().ResolveConstraint("lang")!;
+            bool Match(string value) => lang.Match(null, null, "lang", new RouteValueDictionary { ["lang"] = value }, RouteDirection.IncomingRequest);
+            Assert.True(Match("fr-FR"));
+            Assert.False(Match("fr-fr"));
+            Assert.Equal("Edits 3", "Edits {0}".Localize(3));
         }
 
         private async Task<TwSessionState> Session(Guid? userId)

@@ -89,31 +89,21 @@ namespace TightWiki.Controllers
             }
 
             var repository = new PageRepository(DatabaseManager);
+            var shown = revision == null ? page : await repository.GetPageAtRevision(page, (int)revision);
+            if (shown == null)
+            {
+                return NotFound();
+            }
             var model = new PageDisplayViewModel
             {
-                Name = page.Name,
+                Name = shown.Name,
                 Navigation = page.Navigation,
-                Body = page.Body,
-                Revision = page.Revision,
+                Body = _engine.Render(shown.Body),
+                Revision = shown.Revision,
                 MostCurrentRevision = page.Revision,
-                ModifiedByUserName = page.ModifiedByUserName,
-                ModifiedDate = SessionState.LocalizeDateTime(page.ModifiedDate)
+                ModifiedByUserName = shown.ModifiedByUserName,
+                ModifiedDate = SessionState.LocalizeDateTime(shown.ModifiedDate)
             };
-
-            if (revision != null && revision != page.Revision)
-            {
-                var pageRevision = await repository.GetPageRevision(page.Id, (int)revision);
-                if (pageRevision == null)
-                {
-                    return NotFound();
-                }
-                model.Name = pageRevision.Name;
-                model.Body = pageRevision.Body;
-                model.Revision = pageRevision.Revision;
-                model.ModifiedByUserName = pageRevision.ModifiedByUserName;
-                model.ModifiedDate = SessionState.LocalizeDateTime(pageRevision.ModifiedDate);
-            }
-            model.Body = _engine.Render(model.Body);
 
             if (WikiConfiguration.EnablePageComments && WikiConfiguration.ShowCommentsOnPageFooter)
             {

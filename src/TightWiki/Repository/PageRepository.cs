@@ -59,6 +59,25 @@ namespace TightWiki.Repository
         }
 
         /// <summary>
+        /// The page as it stood at a revision: the page itself at its current revision, null when
+        /// it has no such revision.
+        /// </summary>
+        public async Task<TwPage?> GetPageAtRevision(TwPage page, int revision)
+        {
+            if (revision == page.Revision)
+            {
+                return page;
+            }
+            var pageRevision = await GetPageRevision(page.Id, revision);
+            return pageRevision == null ? null : new TwPage
+            {
+                Id = page.Id, Name = pageRevision.Name, Navigation = page.Navigation, Namespace = pageRevision.Namespace,
+                Description = pageRevision.Description, Body = pageRevision.Body, Revision = pageRevision.Revision,
+                IsLocked = page.IsLocked, ModifiedByUserName = pageRevision.ModifiedByUserName, ModifiedDate = pageRevision.ModifiedDate
+            };
+        }
+
+        /// <summary>
         /// One page of a page's revisions, in the given order, which the caller picks from a fixed list.
         /// </summary>
         public async Task<List<TwPageRevision>> GetPageRevisions(int pageId, string orderBy, int pageNumber, int pageSize)

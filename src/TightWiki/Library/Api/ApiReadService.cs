@@ -53,19 +53,13 @@ namespace TightWiki.Library.Api
                 throw new UnauthorizedAccessException();
             }
 
-            if (revision != null && revision != page.Revision)
+            if (revision != null)
             {
-                var pageRevision = await _pageRepository.GetPageRevision(page.Id, revision.Value);
-                if (pageRevision == null)
+                page = await _pageRepository.GetPageAtRevision(page, revision.Value);
+                if (page == null)
                 {
                     return null;
                 }
-                page = new TwPage
-                {
-                    Name = pageRevision.Name, Navigation = page.Navigation, Namespace = pageRevision.Namespace,
-                    Description = pageRevision.Description, Body = pageRevision.Body, Revision = pageRevision.Revision,
-                    ModifiedByUserName = pageRevision.ModifiedByUserName, ModifiedDate = pageRevision.ModifiedDate
-                };
             }
 
             return new

@@ -105,6 +105,7 @@ namespace TightWiki.Tests
             var response = await client.PostAsync("/Profile/Delete", new FormUrlEncodedContent(new Dictionary<string, string> { ["RedirectUrl"] = "/Profile/Deleted" }));
             Assert.Equal("/Profile/Deleted", response.Headers.Location?.OriginalString);
             Assert.Equal(HttpStatusCode.Redirect, (await client.GetAsync("/Profile/My")).StatusCode);
+            Assert.Contains("Your account has been deleted.", await client.GetStringAsync("/Profile/Deleted"));
 
             var login = await WikiFactory.PostForm(_factory.CreateClient(new() { AllowAutoRedirect = false }), "/Identity/Account/Login",
                 new() { ["Input.Email"] = "gone@example.com", ["Input.Password"] = WikiFactory.Password });

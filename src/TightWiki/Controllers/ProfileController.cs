@@ -108,6 +108,12 @@ namespace TightWiki.Controllers
             return Redirect(Url.IsLocalUrl(redirectUrl) ? redirectUrl : $"{WikiConfiguration.BasePath}/");
         }
 
+        /// <summary>
+        /// Where the account deletion ends; the visitor is signed out by then.
+        /// </summary>
+        [HttpGet("Deleted")]
+        public IActionResult Deleted() => View();
+
         [HttpGet("ApiTokens")]
         public async Task<IActionResult> ApiTokens()
         {

@@ -15,6 +15,8 @@ using TightWiki.Repository;
 using TightWiki.Static;
 
 var builder = WebApplication.CreateBuilder(args);
+// The sign-in pages' own scripts, outside Development too.
+builder.WebHost.UseStaticWebAssets();
 
 var wikiConfiguration = builder.Configuration.GetSection("Wiki").Get<TwConfiguration>() ?? new TwConfiguration();
 var connectionString = builder.Configuration.GetConnectionString("Wiki")
@@ -82,16 +84,20 @@ using (var scope = app.Services.CreateScope())
         await new UsersRepository(databaseManager).CreateProfile(Guid.Parse(administrator.Id), administratorEmail.Split('@')[0], "Administrator");
     }
 
-    // The markup help page the program ships, made by the administrator when missing.
+    // The markup help page and the home page the program ships, made by the administrator when missing.
     var pageRepository = new PageRepository(databaseManager);
-    if (await pageRepository.GetPageByNavigation("wiki_help::markup") == null
-        && !string.IsNullOrWhiteSpace(administratorEmail) && await userManager.FindByEmailAsync(administratorEmail) is { } author)
+    foreach (var (name, description, resource) in new[] { ("Wiki Help :: Markup", "How to write wiki markup.", "WikiHelp.md"),
+        (wikiConfiguration.HomePage, "The wiki's home page.", "WikiHome.md") })
     {
-        using var stream = typeof(Program).Assembly.GetManifestResourceStream("TightWiki.Repository.WikiHelp.md")!;
-        var body = await new StreamReader(stream).ReadToEndAsync();
-        await pageRepository.SavePage(new TwPage { Name = "Wiki Help :: Markup", Navigation = "wiki_help::markup", Namespace = "Wiki Help",
-            Description = "How to write wiki markup.", Body = body }, Guid.Parse(author.Id), "Shipped with the program.", "Start",
-            app.Services.GetRequiredService<ITwEngine>().ExtractTags(body));
+        if (await pageRepository.GetPageByNavigation(Utility.CleanNavigation(name)) == null
+            && !string.IsNullOrWhiteSpace(administratorEmail) && await userManager.FindByEmailAsync(administratorEmail) is { } author)
+        {
+            using var stream = typeof(Program).Assembly.GetManifestResourceStream("TightWiki.Repository." + resource)!;
+            var body = await new StreamReader(stream).ReadToEndAsync();
+            await pageRepository.SavePage(new TwPage { Name = name, Navigation = Utility.CleanNavigation(name), Namespace = Utility.NamespaceOf(name),
+                Description = description, Body = body }, Guid.Parse(author.Id), "Shipped with the program.", "Start",
+                app.Services.GetRequiredService<ITwEngine>().ExtractTags(body));
+        }
     }
 }
 

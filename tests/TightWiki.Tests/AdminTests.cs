@@ -39,7 +39,7 @@ namespace TightWiki.Tests
         /// </summary>
         private Task<Guid> ReportData() => _alice ??= Task.Run(async () =>
         {
-            // The help page made at start is left out of the figures.
+            // The pages made at start are left out of the figures.
             await _factory.Execute("DELETE FROM PageRevision; DELETE FROM Page");
             var alice = await _factory.CreateUser("alice@example.com");
             var bob = await _factory.CreateUser("bob@example.com");

@@ -35,6 +35,10 @@ namespace TightWiki.Tests
             });
             Assert.Equal(System.Net.HttpStatusCode.Redirect, response.StatusCode);
             Assert.Contains(response.Headers.GetValues("Set-Cookie"), cookie => cookie.StartsWith(".AspNetCore.Identity.Application="));
+
+            // On a new database the redirect lands on the home page made at start.
+            Assert.Equal("/", response.Headers.Location?.ToString());
+            Assert.Contains("Welcome to the wiki</h1>", await client.GetStringAsync("/"));
         }
 
         [Fact]

@@ -42,11 +42,9 @@ namespace TightWiki.Tests
         [Fact]
         public async Task A_page_is_rendered_and_an_old_revision_shows_the_historical_banner()
         {
-            await CreatePage("Home", "Welcome **home**");
             var navigation = await CreatePage("Shown", "First **bold**", "Second");
             var client = _factory.CreateClient();
 
-            Assert.Contains("Welcome <strong>home</strong>", await client.GetStringAsync("/"));
             var latest = await client.GetStringAsync($"/{navigation}");
             Assert.Contains("<p>Second</p>", latest);
             Assert.DoesNotContain("Viewing a historical version", latest);

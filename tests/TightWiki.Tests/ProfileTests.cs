@@ -138,7 +138,7 @@ namespace TightWiki.Tests
         {
             using var factory = new WikiFactory();
             factory.Settings["PaginationSize"] = "1";
-            // The help page made at start is left out of the figures.
+            // The pages made at start are left out of the figures.
             await factory.Execute("DELETE FROM PageRevision; DELETE FROM Page");
             var many = await factory.CreateUser("many@example.com");
             var wide = await factory.CreateUser("wide@example.com");

@@ -62,14 +62,16 @@ Html.DropDownListFor(m => m.SelectedSeverityName, new SelectList(Model.Severitie
 #nullable disable
         );
         // Changing the filter navigates instead of posting. A chosen severity becomes a
-        // URL-encoded path segment, so "Warning" gives /Admin/EventLog/Warning, and the
-        // placeholder goes back to the unfiltered /Admin/EventLog. The current query string,
+        // URL-encoded path segment, so "Warning" gives BasePath + /Admin/EventLog/Warning, and the
+        // placeholder goes back to the unfiltered BasePath + /Admin/EventLog. The current query string,
         // including page and sort order, is not carried over.
         WriteLiteral("\r\n        </div>\r\n    </div>\r\n</div>\r\n<script>\r\n    document.getElementById(\"severityDro" +
 "pdown\")?.addEventListener(\"change\", function () {\r\n        const value = this." +
-"value;\r\n\r\n        if (value) {\r\n            window.location.href = `/Admin/" +
+"value;\r\n        const basePath = \"");
+        Write(WikiConfiguration.BasePath);
+        WriteLiteral("\";\r\n\r\n        if (value) {\r\n            window.location.href = `${basePath}/Admin/" +
 "EventLog/${encodeURIComponent(value)}`;\r\n        } else {\r\n            window.l" +
-"ocation.href = `/Admin/EventLog`;\r\n        }\r\n    });\r\n</script>\r\n\r\n<div class" +
+"ocation.href = `${basePath}/Admin/EventLog`;\r\n        }\r\n    });\r\n</script>\r\n\r\n<div class" +
 "=\"card shadow-sm\">\r\n    <div class=\"card-header d-flex justify-content-betwee" +
 "n align-items-center flex-wrap gap-2\">\r\n        <span class=\"fw-semibold\">\r\n   " +
 "         <i class=\"bi bi-journal-text me-2\"></i>");

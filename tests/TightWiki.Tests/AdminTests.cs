@@ -96,6 +96,14 @@ namespace TightWiki.Tests
             var purged = await client.PostAsync("/Admin/PurgeEventLog", new FormUrlEncodedContent(new Dictionary<string, string> { ["RedirectUrl"] = "/Admin/EventLog/Error" }));
             Assert.Equal("/Admin/EventLog/Error", purged.Headers.Location?.OriginalString);
             Assert.Contains("The event log is empty.", await client.GetStringAsync("/Admin/EventLog"));
+
+            // Under a base path, the severity filter goes to the log beneath it.
+            using var hosted = new WikiFactory();
+            hosted.Settings["BasePath"] = "/wiki";
+            page = await (await hosted.CreateSignedInClient("host@example.com", "Administrator")).GetStringAsync("/Admin/EventLog");
+            Assert.Contains("const basePath = \"/wiki\";", page);
+            Assert.Contains("window.location.href = `${basePath}/Admin/EventLog/${encodeURIComponent(value)}`;", page);
+            Assert.Contains("window.location.href = `${basePath}/Admin/EventLog`;", page);
         }
 
         [Fact]

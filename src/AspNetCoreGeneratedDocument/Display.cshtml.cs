@@ -83,7 +83,7 @@ Layout = "_Layout";
 
 #nullable restore
 #line 13 "D:\Public\Repositories\TightWiki\TightWiki\Views\Page\Display.cshtml"
-TwSessionState? sessionState = ViewData["SessionState"] as TwSessionState ?? throw new Exception("Wiki State Context cannot be null.");
+TwSessionState sessionState = ViewData["SessionState"] as TwSessionState ?? throw new Exception("Wiki State Context cannot be null.");
 
 #line default
 #line hidden

@@ -350,9 +350,7 @@ WriteAttributeValue("", 3901, revision.ModifiedByUserName, 3901, 21, false);
             WriteLiteral("\r\n                                </a>\r\n                            </td>\r\n\r\n                            <td class=\"text-nowrap text-muted\">\r\n                                ");
             
             #line 88 "C:\TightWiki\TightWiki\Views\Page\Revisions.cshtml"
-                           // DisplayTextFor formats the date through the model's display metadata.
-                           // Any display format on the property therefore applies, and otherwise
-                           // the current culture's default text is used.
+                           // DisplayTextFor writes the date as text in the current culture.
                            Write(Html.DisplayTextFor(x => revision.ModifiedDate));
 
             

@@ -197,7 +197,7 @@ namespace AspNetCoreGeneratedDocument
             <div>
                 ");
                 // This is the same selector as for permissions, but keyed on "Page_Members" and
-                // with an extra "mb-3" argument.
+                // with "mb-3" as its CSS class.
                 Write(TightWiki.Plugin.Library.TwPageSelectorGenerator.Generate(Context.Request.QueryString, Model.PaginationPageCount_Members, "Page_Members", "mb-3", Localizer));
                 WriteLiteral(@"
             </div>
@@ -443,7 +443,7 @@ namespace AspNetCoreGeneratedDocument
     const addPermissionToRoleModal = new bootstrap.Modal('#addPermissionToRoleModal');
     var addPermissionToRoleModalInitialized;
 
-    //addPermissionToRoleModal modal is about to be shown.
+    //addPermissionToRoleModal modal has been shown.
     document.getElementById('addPermissionToRoleModal').addEventListener('shown.bs.modal', function() {
         if (addPermissionToRoleModalInitialized)
         {
@@ -724,7 +724,7 @@ namespace AspNetCoreGeneratedDocument
     const addMemberToRoleModal = new bootstrap.Modal('#addMemberToRoleModal');
     var addMemberToRoleModalInitialized;
 
-    //addMemberToRoleModal modal is about to be shown.
+    //addMemberToRoleModal modal has been shown.
     document.getElementById('addMemberToRoleModal').addEventListener('shown.bs.modal', function() {
         if (addMemberToRoleModalInitialized)
         {

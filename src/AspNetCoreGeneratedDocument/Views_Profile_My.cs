@@ -9,7 +9,7 @@ namespace AspNetCoreGeneratedDocument
     /// directly and enumerates Countries, Languages and TimeZones, so all of these must be set
     /// before the view renders.
     /// </summary>
-    internal sealed class @Views_Profile_My : global::Microsoft.AspNetCore.Mvc.Razor.RazorPage<TightWiki.ViewModels.Profile.AccountProfileViewModel>
+    internal sealed class Views_Profile_My : global::Microsoft.AspNetCore.Mvc.Razor.RazorPage<TightWiki.ViewModels.Profile.AccountProfileViewModel>
     {
         #pragma warning disable 1998
         /// <summary>
@@ -740,7 +740,7 @@ WriteLiteral("\r\n                                    </label>\r\n              
 
             
             #line 174 "Views/Profile/My.cshtml"
-                               Write(Html.TextAreaFor(m => m.AccountProfile.Biography, new { @class = "form-control", @style = "min-height: 220px", @placeholder = "Biography" }));
+                               Write(Html.TextAreaFor(m => m.AccountProfile.Biography, new { @class = "form-control", style = "min-height: 220px", placeholder = "Biography" }));
 
             
             #line default

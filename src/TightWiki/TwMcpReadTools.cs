@@ -126,9 +126,7 @@ namespace TightWiki
 
                 // A null result from the service is reported as "Not found.", so null is how a
                 // read reports a missing item.
-                var result = await read(service) ?? throw new McpException(StaticLocalizer.Localize("Not found."));
-
-                return result;
+                return await read(service) ?? throw new McpException(StaticLocalizer.Localize("Not found."));
             }
             catch (UnauthorizedAccessException)
             {

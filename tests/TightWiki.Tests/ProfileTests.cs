@@ -147,13 +147,13 @@ namespace TightWiki.Tests
             await MakePage(factory, wide, "Docs :: Three");
 
             var client = factory.CreateClient();
-            string Row(string html) => Regex.Replace(Regex.Match(html, "<tbody>(.*?)</tbody>", RegexOptions.Singleline).Groups[1].Value, @"\s+", " ");
+            string Rows(string html) => Regex.Replace(Regex.Match(html, "<tbody>(.*?)</tbody>", RegexOptions.Singleline).Groups[1].Value, @"\s+", " ");
             var first = await client.GetStringAsync("/Profile/Leaderboard");
-            Assert.Contains("<td>1</td> <td> <a class=\"text-decoration-none fw-semibold\" href=\"/Profile/many/Public\"> many </a> </td> <td>4</td> <td>1</td> <td>4</td>", Row(first));
+            Assert.Contains("<td>1</td> <td> <a class=\"text-decoration-none fw-semibold\" href=\"/Profile/many/Public\"> many </a> </td> <td>4</td> <td>1</td> <td>4</td>", Rows(first));
             Assert.Contains("Page 1 of 2", first);
             Assert.Contains("<td>2</td> <td> <a class=\"text-decoration-none fw-semibold\" href=\"/Profile/wide/Public\"> wide </a> </td> <td>2</td> <td>2</td> <td>2</td>",
-                Row(await client.GetStringAsync("/Profile/Leaderboard?Page=2")));
-            Assert.Contains("/Profile/wide/Public", Row(await client.GetStringAsync("/Profile/Leaderboard?OrderBy=PagesCreated&OrderByDirection=desc")));
+                Rows(await client.GetStringAsync("/Profile/Leaderboard?Page=2")));
+            Assert.Contains("/Profile/wide/Public", Rows(await client.GetStringAsync("/Profile/Leaderboard?OrderBy=PagesCreated&OrderByDirection=desc")));
 
             Assert.Contains("Edits per month in the last 24 months, total 6", first);
             Assert.Contains("New pages per month in the last 24 months, total 3", first);

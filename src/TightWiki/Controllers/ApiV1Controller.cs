@@ -62,7 +62,7 @@ namespace TightWiki.Controllers
                 // Only the "ApiToken" scheme is consulted, and HttpContext.User is replaced below,
                 // so any identity from another scheme, such as a browser cookie, does not carry
                 // over into API calls.
-                var authentication = await HttpContext.AuthenticateAsync("ApiToken");
+                var authentication = await HttpContext.AuthenticateAsync(TwApiTokenAuthenticationHandler.SchemeName);
 
                 // A failure means a token was presented but rejected. A request that sends no
                 // token has no failure and carries on as anonymous.
